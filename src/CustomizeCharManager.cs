@@ -59,6 +59,9 @@ public class CustomizeCharManager : MonoBehaviour
         body.GetComponent<Renderer>().material.color = mTshirt[0].color;
         skin.GetComponent<Renderer>().material.color = skinColor[0].color;
         hair.GetComponent<Renderer>().material.color = hairM[0].color;
+        Controller.control.body.color = mTshirt[0].color;
+        Controller.control.skin.color = skinColor[0].color;
+        Controller.control.hair.color = hairM[0].color;
 
     }
 
@@ -71,6 +74,7 @@ public class CustomizeCharManager : MonoBehaviour
         if (hairColorindex < hairM.Length)
         {
             hair.GetComponent<Renderer>().material.color = hairM[hairColorindex].color;
+            Controller.control.hair.color = hairM[hairColorindex].color;
         }
         else
         {
@@ -85,6 +89,7 @@ public class CustomizeCharManager : MonoBehaviour
         if (hairColorindex >= 0)
         {
             hair.GetComponent<Renderer>().material.color = hairM[hairColorindex].color;
+            Controller.control.hair.color = hairM[hairColorindex].color;
         }
         else
         {
@@ -98,6 +103,7 @@ public class CustomizeCharManager : MonoBehaviour
         if (tshirtColorindex < mTshirt.Length)
         {
             body.GetComponent<Renderer>().material.color = mTshirt[tshirtColorindex].color;
+            Controller.control.body.color = mTshirt[tshirtColorindex].color;
         }
         else
         {
@@ -110,6 +116,7 @@ public class CustomizeCharManager : MonoBehaviour
         if (tshirtColorindex >= 0)
         {
             body.GetComponent<Renderer>().material.color = mTshirt[tshirtColorindex].color;
+            Controller.control.body.color = mTshirt[tshirtColorindex].color;
         }
         else
         {
@@ -123,6 +130,7 @@ public class CustomizeCharManager : MonoBehaviour
         if (skinColorindex < skinColor.Length)
         {
             skin.GetComponent<Renderer>().material.color = skinColor[skinColorindex].color;
+            Controller.control.skin.color = skinColor[skinColorindex].color;
         }
         else
         {
@@ -136,6 +144,7 @@ public class CustomizeCharManager : MonoBehaviour
         if (skinColorindex >= 0)
         {
             skin.GetComponent<Renderer>().material.color = skinColor[skinColorindex].color;
+            Controller.control.skin.color = skinColor[skinColorindex].color;
         }
         else
         {

@@ -31,6 +31,9 @@ public class Player : MonoBehaviour
     {
         transform.position = new Vector3(0, yOffset, 0); //spawn at middle ALWAYS lane = 0
         combo = 0;
+        thisBody.GetComponent<Renderer>().material.color = Controller.control.body.color;
+        thisHair.GetComponent<Renderer>().material.color = Controller.control.hair.color;
+        thisSkin.GetComponent<Renderer>().material.color = Controller.control.skin.color;
     }
 
     private void Update()

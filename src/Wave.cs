@@ -488,7 +488,7 @@ public class Wave : MonoBehaviour
                 // inner loop stops at the first non-null slot, so removal only happens after j
                 // reaches 3 with every slot empty. i-- rechecks the column that slid into the same
                 // index.
-                int count2 = 14;
+                int count2 = 10;
                 for (int i = 5; i < count2; i++)
                 {
                     for (int j = 0; j < 4; j++)
@@ -633,7 +633,7 @@ public class Wave : MonoBehaviour
 
 
 
-                // The middle and bottom rows scan for empty columns only up to index 10.
+                // Each row scans for empty columns only up to index 10.
                 int count2 =10;
                 for (int i = 5; i < count2; i++)
                 {
