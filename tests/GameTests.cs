@@ -135,7 +135,7 @@ public class GameTests
     }
 
     [Fact]
-    public void AMiddleWindowPressRaisesTheComboByThreeAndKeepsItWhenThePlayerSitsDown()
+    public void TheSpacePressIsScoredByItsWindowAndAnUnscoredWaveBreaksTheCombo()
     {
         ToTheLaneCheckAlone();
         Frames(49);
@@ -146,11 +146,7 @@ public class GameTests
         Frames(20);
         Assert.Equal(4, player.combo);
         Assert.Equal("4", Scenes.wave.comboMultiply.text);
-    }
 
-    [Fact]
-    public void APressOutsideEveryWindowSitsThePlayerDownAndTheComboBreaksNearTheRowsEnd()
-    {
         ToTheLaneCheckAlone();
         Frames(1, KeyCode.Space);
         Assert.False(standing);
