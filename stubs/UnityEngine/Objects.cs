@@ -174,17 +174,15 @@ namespace UnityEngine
             System.Console.WriteLine(message);
         }
 
-        internal void Call(string method)
+        internal object Call(string method)
         {
-            GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+            return GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
 
         public void StartCoroutine(string methodName)
         {
-            var routine = (IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
-            Engine.Resume(this, routine);
+            Engine.Resume(this, (IEnumerator)Call(methodName));
         }
     }
 
