@@ -23,10 +23,6 @@ public class Wave : MonoBehaviour
     public GameObject amk;
     public Player player;
     public GameObject[] playerArray;
-    /// <summary>
-    /// templel is a 5 x 4 grid. The first index is the player's column slot (0..4), derived from x.
-    /// The second is the seat offset (0..3), derived from y relative to the player.
-    /// </summary>
     int[] columnNumbers = new int[5];
     bool success = false;
     public GameObject gameOverCanvas;
@@ -45,7 +41,12 @@ public class Wave : MonoBehaviour
     /// </summary>
     float accTimer = 0;
 
-    GameObject[,] templel = new GameObject[5, 4];
+    /// <summary>
+    /// The player's group laid out as a 5 x 4 grid. The first index is the player's column slot
+    /// (0..4), derived from x. The second is the seat offset (0..3), derived from y relative to the
+    /// player.
+    /// </summary>
+    GameObject[,] groupSlots = new GameObject[5, 4];
     private int rightCountTop=0;
     private int rightCountMid = 0;
     private int rightCountBot = 0;
@@ -331,8 +332,7 @@ public class Wave : MonoBehaviour
         {
             // Consecutive x-sorted objects form a column, so the four spectators of a column need
             // x values closer to each other than to neighbouring columns.
-            GameObject[] array2 = new GameObject[4]{ array[i], array[i + 1], array[i + 2], array[i + 3]};
-            crowdTop.Add(array2);
+            crowdTop.Add(new GameObject[4]{ array[i], array[i + 1], array[i + 2], array[i + 3]});
         }
 
 
@@ -352,8 +352,7 @@ public class Wave : MonoBehaviour
         }
         for (int i = 0; i < array.Length; i += 4)
         {
-            GameObject[] array2 = new GameObject[4] { array[i], array[i + 1], array[i + 2], array[i + 3] };
-            crowdMid.Add(array2);
+            crowdMid.Add(new GameObject[4] { array[i], array[i + 1], array[i + 2], array[i + 3] });
         }
 
         array = GameObject.FindGameObjectsWithTag("staticBot");
@@ -372,8 +371,7 @@ public class Wave : MonoBehaviour
         }
         for (int i = 0; i < array.Length; i += 4)
         {
-            GameObject[] array2 = new GameObject[4] { array[i], array[i + 1], array[i + 2], array[i + 3] };
-            crowdBot.Add(array2);
+            crowdBot.Add(new GameObject[4] { array[i], array[i + 1], array[i + 2], array[i + 3] });
         }
         // Column counts per row, written to the console.
         print(crowdTop.Count);
@@ -430,8 +428,8 @@ public class Wave : MonoBehaviour
             {
                 // Trims the row back to 14 columns by removing at index 7. This drops the player
                 // columns spliced in on the previous step before fresh ones are inserted.
-                int ko = crowdTop.Count;
-                for (int i = 0; i < ko - 14; i++)
+                int columnCount = crowdTop.Count;
+                for (int i = 0; i < columnCount - 14; i++)
                 {
                     crowdTop.RemoveAt(7);
                 }
@@ -439,10 +437,10 @@ public class Wave : MonoBehaviour
                 {
                     for (int j = 0; j < 4; j++)
                     {
-                        templel[i, j] = null;
+                        groupSlots[i, j] = null;
                     }
                 }
-                // The player's group is re-sorted by x, descending, and placed into templel.
+                // The player's group is re-sorted by x, descending, and placed into groupSlots.
                 // Columns come from x: x = 4 gives 0, x = 2 gives 1, x = -4 gives 4. Rows come
                 // from y - player.y + 1: the player's own height gives 1. The (int) cast truncates
                 // toward zero, so positions are expected to sit on the 2-unit x grid. An x outside
@@ -463,33 +461,33 @@ public class Wave : MonoBehaviour
                 }
                 for (int i = 0; i < count; i++)
                 {
-                    templel[(int)((playerArray[i].transform.position.x - 4) / -2), (int)(playerArray[i].transform.position.y - player.transform.position.y + 1)] = playerArray[i];
+                    groupSlots[(int)((playerArray[i].transform.position.x - 4) / -2), (int)(playerArray[i].transform.position.y - player.transform.position.y + 1)] = playerArray[i];
                 }
-                // Inserts the five templel columns at index 7. Column 4 goes in first and each
-                // later insert pushes the earlier ones right. The result is templel column 0 at
+                // Inserts the five groupSlots columns at index 7. Column 4 goes in first and each
+                // later insert pushes the earlier ones right. The result is groupSlots column 0 at
                 // index 7 and column 4 at index 11, which keeps the list in descending x like the
                 // crowd.
                 for (int i = 0; i < 5; i++)
                 {
-                    GameObject[] te = new GameObject[4];
+                    GameObject[] column = new GameObject[4];
                     for (int j = 0; j < 4; j++)
                     {
-                        te[j] = templel[4 - i, j];
+                        column[j] = groupSlots[4 - i, j];
                         if (j == 3)
                         {
-                            crowdTop.Insert(7, te);
+                            crowdTop.Insert(7, column);
                         }
                     }
                 }
 
 
 
-                // Removes any column between index 5 and count2 whose four slots are all null. The
+                // Removes any column between index 5 and scanEnd whose four slots are all null. The
                 // inner loop stops at the first non-null slot, so removal only happens after j
                 // reaches 3 with every slot empty. i-- rechecks the column that slid into the same
                 // index.
-                int count2 = 10;
-                for (int i = 5; i < count2; i++)
+                int scanEnd = 10;
+                for (int i = 5; i < scanEnd; i++)
                 {
                     for (int j = 0; j < 4; j++)
                     {
@@ -499,7 +497,7 @@ public class Wave : MonoBehaviour
                             {
                                 crowdTop.RemoveAt(i);
                                 i--;
-                                count2--;
+                                scanEnd--;
                             }
                         }
                         else
@@ -569,27 +567,26 @@ public class Wave : MonoBehaviour
                 // the player (larger x). Each counted column delays the click windows by one
                 // waveDuration, because the wave reaches the player that many steps later. The
                 // break counts each column once.
-                int count3 = 0;
+                rightCountTop = 0;
                 for (int i = 5; i < 10; i++)
                 {
                     for (int j = 0; j < 4; j++)
                     {
                         if (crowdTop[i][j] != null)
                         {
-                            if (crowdTop[i][j].transform.position.x > player.gameObject.transform.position.x)
+                            if (crowdTop[i][j].transform.position.x > player.transform.position.x)
                             {
-                                count3++;
+                                rightCountTop++;
                                 break;
                             }
                         }
                     }
                 }
-                rightCountTop = count3;
             }
             else if(whichLane==1)
             {
-                int ko = crowdMid.Count;
-                for (int i = 0; i < ko - 14; i++)
+                int columnCount = crowdMid.Count;
+                for (int i = 0; i < columnCount - 14; i++)
                 {
                     crowdMid.RemoveAt(7);
                 }
@@ -597,7 +594,7 @@ public class Wave : MonoBehaviour
                 {
                     for (int j = 0; j < 4; j++)
                     {
-                        templel[i, j] = null;
+                        groupSlots[i, j] = null;
                     }
                 }
                 playerArray = player.GetArray();
@@ -616,17 +613,17 @@ public class Wave : MonoBehaviour
                 }
                 for (int i = 0; i < count; i++)
                 {
-                    templel[(int)((playerArray[i].transform.position.x - 4) / -2), (int)(playerArray[i].transform.position.y - player.transform.position.y + 1)] = playerArray[i];
+                    groupSlots[(int)((playerArray[i].transform.position.x - 4) / -2), (int)(playerArray[i].transform.position.y - player.transform.position.y + 1)] = playerArray[i];
                 }
                 for (int i = 0; i < 5; i++)
                 {
-                    GameObject[] te = new GameObject[4];
+                    GameObject[] column = new GameObject[4];
                     for (int j = 0; j < 4; j++)
                     {
-                        te[j] = templel[4 - i, j];
+                        column[j] = groupSlots[4 - i, j];
                         if (j == 3)
                         {
-                            crowdMid.Insert(7, te);
+                            crowdMid.Insert(7, column);
                         }
                     }
                 }
@@ -634,8 +631,8 @@ public class Wave : MonoBehaviour
 
 
                 // Each row scans for empty columns only up to index 10.
-                int count2 =10;
-                for (int i = 5; i < count2; i++)
+                int scanEnd =10;
+                for (int i = 5; i < scanEnd; i++)
                 {
                     for (int j = 0; j < 4; j++)
                     {
@@ -645,7 +642,7 @@ public class Wave : MonoBehaviour
                             {
                                 crowdMid.RemoveAt(i);
                                 i--;
-                                count2--;
+                                scanEnd--;
                             }
                         }
                         else
@@ -702,27 +699,26 @@ public class Wave : MonoBehaviour
                     assignCukur(crowdMid.Count - 1, whichLane);
                 }
 
-                int count4 = 0;
+                rightCountMid = 0;
                 for (int i = 5; i < 10; i++)
                 {
                     for (int j = 0; j < 4; j++)
                     {
                         if (crowdMid[i][j] != null)
                         {
-                            if (crowdMid[i][j].transform.position.x > player.gameObject.transform.position.x)
+                            if (crowdMid[i][j].transform.position.x > player.transform.position.x)
                             {
-                                count4++;
+                                rightCountMid++;
                                 break;
                             }
                         }
                     }
                 }
-                rightCountMid = count4;
             }
             else
             {
-                int ko = crowdBot.Count;
-                for (int i = 0; i < ko - 14; i++)
+                int columnCount = crowdBot.Count;
+                for (int i = 0; i < columnCount - 14; i++)
                 {
                     crowdBot.RemoveAt(7);
                 }
@@ -730,7 +726,7 @@ public class Wave : MonoBehaviour
                 {
                     for (int j = 0; j < 4; j++)
                     {
-                        templel[i, j] = null;
+                        groupSlots[i, j] = null;
                     }
                 }
                 playerArray = player.GetArray();
@@ -749,25 +745,25 @@ public class Wave : MonoBehaviour
                 }
                 for (int i = 0; i < count; i++)
                 {
-                    templel[(int)((playerArray[i].transform.position.x - 4) / -2), (int)(playerArray[i].transform.position.y - player.transform.position.y + 1)] = playerArray[i];
+                    groupSlots[(int)((playerArray[i].transform.position.x - 4) / -2), (int)(playerArray[i].transform.position.y - player.transform.position.y + 1)] = playerArray[i];
                 }
                 for (int i = 0; i < 5; i++)
                 {
-                    GameObject[] te = new GameObject[4];
+                    GameObject[] column = new GameObject[4];
                     for (int j = 0; j < 4; j++)
                     {
-                        te[j] = templel[4 - i, j];
+                        column[j] = groupSlots[4 - i, j];
                         if (j == 3)
                         {
-                            crowdBot.Insert(7, te);
+                            crowdBot.Insert(7, column);
                         }
                     }
                 }
 
 
 
-                int count2 = 10;
-                for (int i = 5; i < count2; i++)
+                int scanEnd = 10;
+                for (int i = 5; i < scanEnd; i++)
                 {
                     for (int j = 0; j < 4; j++)
                     {
@@ -777,7 +773,7 @@ public class Wave : MonoBehaviour
                             {
                                 crowdBot.RemoveAt(i);
                                 i--;
-                                count2--;
+                                scanEnd--;
                             }
                         }
                         else
@@ -833,22 +829,21 @@ public class Wave : MonoBehaviour
                 {
                     assignCukur(crowdBot.Count - 1, whichLane);
                 }
-                int count5 = 0;
+                rightCountBot = 0;
                 for (int i = 5; i < 10; i++)
                 {
                     for (int j = 0; j < 4; j++)
                     {
                         if (crowdBot[i][j] != null)
                         {
-                            if (crowdBot[i][j].transform.position.x > player.gameObject.transform.position.x)
+                            if (crowdBot[i][j].transform.position.x > player.transform.position.x)
                             {
-                                count5++;
+                                rightCountBot++;
                                 break;
                             }
                         }
                     }
                 }
-                rightCountBot = count5;
             }
 
             // At step 6 the player must be in the wave's lane. If not, the game-over panel is
