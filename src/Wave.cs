@@ -931,8 +931,7 @@ public class Wave : MonoBehaviour
     /// Stands the player up and scores the press against windows in waveDuration units, shifted by
     /// rightCount columns. With waveDuration 0.2 and rightCount 2, the offset is 0.4. The windows
     /// are then (0.5, 0.7], (0.7, 0.9], (0.9, 1.1] excellent, (1.1, 1.3] and (1.3, 1.4]. A press
-    /// outside all of them sits the player down and leaves success false. The / 1 in each term has
-    /// no effect.
+    /// outside all of them sits the player down and leaves success false.
     /// </summary>
     private void Click()
     {
@@ -943,26 +942,26 @@ public class Wave : MonoBehaviour
                 player.transform.FindChild("male_standing").gameObject.SetActive(true);
                 // Each window's upper bound equals the next window's lower bound, so the windows
                 // do not overlap. The last window is half a step wide, ending at 10/2.
-                if (accTimer>waveDuration/2 + rightCountTop * waveDuration / 1 && accTimer <= waveDuration * 3 / 2 + rightCountTop * waveDuration / 1)//c1
+                if (accTimer>waveDuration/2 + rightCountTop * waveDuration && accTimer <= waveDuration * 3 / 2 + rightCountTop * waveDuration)
             {
                 success = true;
             }
-                else if (accTimer>waveDuration*3/2 + rightCountTop * waveDuration / 1 && accTimer <= waveDuration*5 / 2 + rightCountTop * waveDuration / 1)
+                else if (accTimer>waveDuration*3/2 + rightCountTop * waveDuration && accTimer <= waveDuration*5 / 2 + rightCountTop * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer > waveDuration * 5 / 2 + rightCountTop * waveDuration / 1 && accTimer <= waveDuration * 7 / 2 + rightCountTop * waveDuration / 1)
+            else if (accTimer > waveDuration * 5 / 2 + rightCountTop * waveDuration && accTimer <= waveDuration * 7 / 2 + rightCountTop * waveDuration)
             {
                 // Only the middle window, the third step after the offset, gives the bonus. All
                 // five windows set success.
                 player.ExcellentCombo();
                 success = true;
             }
-            else if (accTimer > waveDuration * 7 / 2 + rightCountTop * waveDuration / 1 && accTimer <= waveDuration * 9 / 2 + rightCountTop * waveDuration / 1)
+            else if (accTimer > waveDuration * 7 / 2 + rightCountTop * waveDuration && accTimer <= waveDuration * 9 / 2 + rightCountTop * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer > waveDuration * 9 / 2 + rightCountTop * waveDuration / 1 && accTimer <= waveDuration * 10 / 2 + rightCountTop * waveDuration / 1)
+            else if (accTimer > waveDuration * 9 / 2 + rightCountTop * waveDuration && accTimer <= waveDuration * 10 / 2 + rightCountTop * waveDuration)
             {
                 success = true;
             }
@@ -976,24 +975,24 @@ public class Wave : MonoBehaviour
         {
             player.transform.FindChild("malesitting").gameObject.SetActive(false);
             player.transform.FindChild("male_standing").gameObject.SetActive(true);
-            if (accTimer>waveDuration/2+rightCountMid*waveDuration / 1 && accTimer <= waveDuration * 3 / 2 + rightCountMid * waveDuration / 1)//c1
+            if (accTimer>waveDuration/2+rightCountMid*waveDuration && accTimer <= waveDuration * 3 / 2 + rightCountMid * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer>waveDuration*3/2 + rightCountMid * waveDuration / 1                      && accTimer <= waveDuration * 5 / 2 + rightCountMid * waveDuration / 1)
+            else if (accTimer>waveDuration*3/2 + rightCountMid * waveDuration && accTimer <= waveDuration * 5 / 2 + rightCountMid * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer > waveDuration * 5 / 2 + rightCountMid * waveDuration / 1 && accTimer <= waveDuration * 7 / 2 + rightCountMid * waveDuration / 1)
+            else if (accTimer > waveDuration * 5 / 2 + rightCountMid * waveDuration && accTimer <= waveDuration * 7 / 2 + rightCountMid * waveDuration)
             {
                 player.ExcellentCombo();
                 success = true;
             }
-            else if (accTimer > waveDuration * 7 / 2 + rightCountMid * waveDuration / 1 && accTimer <= waveDuration * 9 / 2 + rightCountMid * waveDuration / 1)
+            else if (accTimer > waveDuration * 7 / 2 + rightCountMid * waveDuration && accTimer <= waveDuration * 9 / 2 + rightCountMid * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer > waveDuration * 9 / 2 + rightCountMid * waveDuration / 1 && accTimer <= waveDuration * 10 / 2 + rightCountMid * waveDuration / 1)
+            else if (accTimer > waveDuration * 9 / 2 + rightCountMid * waveDuration && accTimer <= waveDuration * 10 / 2 + rightCountMid * waveDuration)
             {
                 success = true;
             }
@@ -1008,24 +1007,24 @@ public class Wave : MonoBehaviour
         {
             player.transform.FindChild("malesitting").gameObject.SetActive(false);
             player.transform.FindChild("male_standing").gameObject.SetActive(true);
-            if (accTimer>waveDuration/2+rightCountBot*waveDuration / 1 && accTimer <= waveDuration * 3 / 2 + rightCountBot * waveDuration / 1)//c1
+            if (accTimer>waveDuration/2+rightCountBot*waveDuration && accTimer <= waveDuration * 3 / 2 + rightCountBot * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer>waveDuration*3/2 + rightCountBot * waveDuration / 1 && accTimer <= waveDuration * 5 / 2 + rightCountBot * waveDuration / 1)
+            else if (accTimer>waveDuration*3/2 + rightCountBot * waveDuration && accTimer <= waveDuration * 5 / 2 + rightCountBot * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer > waveDuration * 5 / 2 + rightCountBot * waveDuration / 1 && accTimer <= waveDuration * 7 / 2 + rightCountBot * waveDuration / 1)
+            else if (accTimer > waveDuration * 5 / 2 + rightCountBot * waveDuration && accTimer <= waveDuration * 7 / 2 + rightCountBot * waveDuration)
             {
                 player.ExcellentCombo();
                 success = true;
             }
-            else if (accTimer > waveDuration * 7 / 2 + rightCountBot * waveDuration / 1 && accTimer <= waveDuration * 9 / 2 + rightCountBot * waveDuration / 1)
+            else if (accTimer > waveDuration * 7 / 2 + rightCountBot * waveDuration && accTimer <= waveDuration * 9 / 2 + rightCountBot * waveDuration)
             {
                 success = true;
             }
-            else if (accTimer > waveDuration * 9 / 2 + rightCountBot * waveDuration / 1 && accTimer <= waveDuration * 10 / 2 + rightCountBot * waveDuration / 1)
+            else if (accTimer > waveDuration * 9 / 2 + rightCountBot * waveDuration && accTimer <= waveDuration * 10 / 2 + rightCountBot * waveDuration)
             {
                 success = true;
             }
