@@ -10,7 +10,7 @@ public class Player : MonoBehaviour
 
     List<GameObject> crowd = new List<GameObject>();
     float yOffset = 1;
-    int lane = 0; //-1 0 1, left mid right
+    int lane = 0; //-1 0 1, bottom mid top
 
     /// <summary>
     /// Lane n sits at n * (0, 5, 6) plus yOffset. For example, lane 1 is at (0, 6, 6) and lane -1
@@ -41,18 +41,18 @@ public class Player : MonoBehaviour
      
         if(canMove == true)
         {
-            float horizontalLane = 0;
+            float laneStep = 0;
             if (Input.GetKeyDown(KeyCode.W))
             {
-                horizontalLane = 1;
+                laneStep = 1;
             }
             // Checked after W, so S wins if both are pressed in the same frame.
             if (Input.GetKeyDown(KeyCode.S))
             {
-                horizontalLane = -1;
+                laneStep = -1;
             }
             
-            if(horizontalLane == -1)
+            if(laneStep == -1)
             {
 
                 if (lane == -1)
@@ -62,11 +62,11 @@ public class Player : MonoBehaviour
                 else
                 {
                     lane--;
-                    transform.position = (lane * laneOffset) + new Vector3(0, yOffset, 0); // move 1 lane to the left
+                    transform.position = (lane * laneOffset) + new Vector3(0, yOffset, 0); // move 1 lane down
                 }
 
                 
-            }else if(horizontalLane == 1)
+            }else if(laneStep == 1)
             {
                 if (lane == 1)
                 {
@@ -75,7 +75,7 @@ public class Player : MonoBehaviour
                 {
 
                     lane++;
-                    transform.position = (lane * laneOffset) + new Vector3(0, yOffset, 0); //move 1 lane to the right 
+                    transform.position = (lane * laneOffset) + new Vector3(0, yOffset, 0); //move 1 lane up
                 }
                 
             }
@@ -87,7 +87,7 @@ public class Player : MonoBehaviour
             // The half extents are (5, 2, 2.4). Mask 256 is layer 8, which holds only the crowd
             // fans.
             Collider[] hitColliders = Physics.OverlapBox(transform.position + new Vector3(0, 1, 1.8f), new Vector3(5, 2, 2.4f), this.transform.rotation, 256);
-            foreach (Collider x in hitColliders)
+            foreach (Collider hit in hitColliders)
             {
 
                 // Gathers fans until their count reaches combo. Fans already gathered are kept
@@ -95,11 +95,11 @@ public class Player : MonoBehaviour
                 if (crowd.Count < combo)
                 {
                     
-                    if(crowd.Contains(x.gameObject) == false)
+                    if(crowd.Contains(hit.gameObject) == false)
                     {
-                        crowd.Add(x.gameObject);
+                        crowd.Add(hit.gameObject);
                         // Parenting makes gathered fans follow the player's lane jumps.
-                        x.gameObject.transform.parent = transform;
+                        hit.transform.parent = transform;
                        
 
                     }
@@ -115,9 +115,9 @@ public class Player : MonoBehaviour
         {
             
             // A broken combo unparents every fan, leaving it where it stands.
-            foreach (GameObject x in crowd)
+            foreach (GameObject fan in crowd)
             {
-                x.transform.parent = null;
+                fan.transform.parent = null;
             }
 
             crowd.Clear();
@@ -134,16 +134,16 @@ public class Player : MonoBehaviour
     /// </summary>
     public GameObject[] GetArray()
     {
-        var newList = new GameObject[crowd.Count + 1];
+        var group = new GameObject[crowd.Count + 1];
 
         for (var i = 0; i < crowd.Count; i++)
         {
-            newList[i] = crowd[i];
+            group[i] = crowd[i];
         }
 
-        newList[crowd.Count] = this.gameObject;
+        group[crowd.Count] = this.gameObject;
 
-        return newList;
+        return group;
 
     }
 
